@@ -478,6 +478,7 @@ namespace Vault {
             this.WebView2.Size = new System.Drawing.Size(827, 438);
             this.WebView2.TabIndex = 0;
             this.WebView2.ZoomFactor = 1D;
+            this.WebView2.PreviewKeyDown += new System.Windows.Forms.PreviewKeyDownEventHandler(this.WebView2_PreviewKeyDown);
             // 
             // Main
             // 

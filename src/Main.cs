@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Configuration;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -28,8 +29,8 @@ namespace Vault {
     /// </summary>
     internal partial class Main : Form {
         private const string AppTitle = "Vault";
-        private const string Domain = "https://timeclock.albetix.com";
-        private const string LoginPage = Domain + "/Login";
+        internal static readonly string Domain = ConfigurationManager.AppSettings["Domain"];
+        private static readonly string LoginPage = Domain + "/Login";
 
         private string companyLogin;
         private string username;
