@@ -108,6 +108,21 @@ namespace Vault.Tests {
         }
 
         [Fact]
+        public void RemoveOnTheSetupScreenDeletesThePasswordAndShowsActivation() {
+            TimeclockSite.Activate("acme", Security.CreateHash("acme-browser-secret"));
+
+            using (VaultRun vault = new VaultRun()) {
+                vault.Page("Login");
+                vault.Click("SetupToolStripMenuItem");
+                vault.OpenSetup();
+                vault.Click("RemoveButton");
+                vault.WaitForText("Vault Activation");
+
+                Assert.False(Reg.IsValueSet(Reg.Hive.CurrentUser, VaultPath, "Password"));
+            }
+        }
+
+        [Fact]
         public void ErrorReportReachesTheServerBeforeItsMessageAndExit() {
             TimeclockSite.Activate("acme", Security.CreateHash("acme-browser-secret"));
 

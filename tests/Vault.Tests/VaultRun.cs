@@ -25,6 +25,8 @@ namespace Vault.Tests {
         private static readonly BlockingCollection<Action> Starts = new BlockingCollection<Action>();
 
         private readonly ManualResetEventSlim exited = new ManualResetEventSlim();
+        private SynchronizationContext context;
+        private Exception failure;
 
         static VaultRun() {
             Thread thread = new Thread(() => {
@@ -40,12 +42,23 @@ namespace Vault.Tests {
             TimeclockSite.Run();
             Starts.Add(() => {
                 try {
+                    // Mono leaves a plain context on the thread after a run: each run gets the Windows Forms one, as a program's first run does.
+                    context = new WindowsFormsSynchronizationContext();
+                    SynchronizationContext.SetSynchronizationContext(context);
                     typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                } catch (Exception err) {
+                    failure = err;
                 } finally {
                     exited.Set();
                 }
             });
-            Main = WaitFor(() => Application.OpenForms.OfType<Main>().FirstOrDefault(form => form.IsHandleCreated));
+            Main = WaitFor(() => {
+                if (exited.IsSet) {
+                    throw new Exception("Vault ended before its window opened.", failure);
+                }
+
+                return Application.OpenForms.OfType<Main>().FirstOrDefault(form => form.IsHandleCreated);
+            });
         }
 
         public Main Main { get; }
@@ -87,6 +100,14 @@ namespace Vault.Tests {
             WaitFor(() => Ui(() => Main.Text) == text);
         }
 
+        /// <summary>Opens the setup screen from the setup login, with acme's deauthorization code.</summary>
+        public void OpenSetup() {
+            WaitForText("Vault Setup Login");
+            Type("SetupPasswordTextBox", "ACME-DEAUTH-2222");
+            Click("SetupPasswordSetupButton");
+            WaitForText("Vault Setup");
+        }
+
         /// <summary>The page that the web view shows, once the window's text is that page's.</summary>
         public string Page(string title) {
             WaitForText(title + " - Vault");
@@ -99,6 +120,7 @@ namespace Vault.Tests {
             Form box = WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.GetType().Name == "MessageBoxForm" && form.Visible));
             string text = (string) box.GetType().GetField("msgbox_text", Members).GetValue(box);
             box.Invoke(new Action(() => box.DialogResult = answer));
+            WaitFor(() => !box.Visible);
 
             return text;
         }
@@ -128,10 +150,18 @@ namespace Vault.Tests {
         }
 
         public void Dispose() {
-            if (!exited.IsSet) {
-                Main.BeginInvoke(new Action(Application.Exit));
-                exited.Wait(TimeSpan.FromSeconds(20));
+            // An exit that reaches Vault while a message box is closing ends only that box's loop: ask again until it is gone.
+            for (int tries = 0; tries < 20 && !exited.IsSet; tries++) {
+                context.Post(state => Application.Exit(), null);
+                exited.Wait(TimeSpan.FromSeconds(1));
             }
+
+            Assert.True(exited.IsSet, "Vault did not exit.");
+
+            // What the run left to finalize goes now, not while the next run draws.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.Null(failure);
         }
     }
 }
