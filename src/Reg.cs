@@ -11,7 +11,7 @@ namespace Vault {
         }
 
         public static bool IsPathSet(Hive hive, string path) {
-            using (RegistryKey key = Open(hive, path)) {
+            using (RegistryKey key = Root(hive).OpenSubKey(path)) {
                 return key != null;
             }
         }
@@ -51,13 +51,9 @@ namespace Vault {
         }
 
         private static object GetValue(Hive hive, string path, string name) {
-            using (RegistryKey key = Open(hive, path)) {
+            using (RegistryKey key = Root(hive).OpenSubKey(path)) {
                 return key?.GetValue(name);
             }
-        }
-
-        private static RegistryKey Open(Hive hive, string path) {
-            return Root(hive).OpenSubKey(path);
         }
 
         private static RegistryKey Root(Hive hive) {

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Vault.Tests {
     /// <summary>
-    /// Starts Vault as its Program does, on a thread of its own, and works its window from the test.
+    /// Starts Vault as its Program does, on the thread that runs its windows, and works its window from the test.
     /// </summary>
     internal sealed class VaultRun : IDisposable {
         private const BindingFlags Members = BindingFlags.NonPublic | BindingFlags.Instance;
