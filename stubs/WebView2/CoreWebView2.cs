@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 
 namespace Microsoft.Web.WebView2.Core {
     public enum CoreWebView2WebResourceContext {
-        All,
         Document
     }
 
@@ -34,15 +33,11 @@ namespace Microsoft.Web.WebView2.Core {
     }
 
     public class CoreWebView2WebResourceRequest {
-        public string Uri { get; internal set; }
-
         public CoreWebView2HttpRequestHeaders Headers { get; } = new CoreWebView2HttpRequestHeaders();
     }
 
     public class CoreWebView2WebResourceRequestedEventArgs : EventArgs {
         public CoreWebView2WebResourceRequest Request { get; internal set; }
-
-        public CoreWebView2WebResourceContext ResourceContext { get; internal set; }
     }
 
     public class CoreWebView2DOMContentLoadedEventArgs : EventArgs {
@@ -79,10 +74,10 @@ namespace Microsoft.Web.WebView2.Core {
         }
 
         public void Navigate(string uri) {
-            CoreWebView2WebResourceRequest request = new CoreWebView2WebResourceRequest { Uri = uri };
+            CoreWebView2WebResourceRequest request = new CoreWebView2WebResourceRequest();
 
-            if (filters.Any(filter => filter.Key.IsMatch(uri) && (filter.Value == CoreWebView2WebResourceContext.All || filter.Value == CoreWebView2WebResourceContext.Document))) {
-                WebResourceRequested?.Invoke(this, new CoreWebView2WebResourceRequestedEventArgs { Request = request, ResourceContext = CoreWebView2WebResourceContext.Document });
+            if (filters.Any(filter => filter.Key.IsMatch(uri) && filter.Value == CoreWebView2WebResourceContext.Document)) {
+                WebResourceRequested?.Invoke(this, new CoreWebView2WebResourceRequestedEventArgs { Request = request });
             }
 
             string userAgent = Settings.UserAgent;
