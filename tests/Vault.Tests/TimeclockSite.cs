@@ -16,7 +16,10 @@ namespace Vault.Tests {
             Start();
         }
 
-        /// <summary>Starts the server, once, before Vault reads its Domain.</summary>
+        /// <summary>
+        /// Starts the server, once, before the first Vault run: in the test host the appSettings can be read only until
+        /// Vault's first web service call, when Mono's System.Web.Services puts its own configuration system in place.
+        /// </summary>
         public static void Run() {
         }
 
