@@ -96,9 +96,7 @@ namespace Vault.Tests {
 
                 Assert.Equal("Code not found", vault.CloseMessageBox());
 
-                vault.Type("SetupPasswordTextBox", "ACME-DEAUTH-2222");
-                vault.Click("SetupPasswordSetupButton");
-                vault.WaitForText("Vault Setup");
+                vault.OpenSetup();
 
                 Assert.True(vault.Ui(() => vault.Get<GroupBox>("OperatingModeGroupBox").Visible));
 
