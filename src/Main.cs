@@ -235,7 +235,7 @@ namespace Vault {
                     string webView2FolderPath =
                         Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Programs\\Vault\\" + Path.GetFileName(Application.ExecutablePath) + ".WebView2");
 
-                    await WebView2.EnsureCoreWebView2Async(CoreWebView2Environment.CreateAsync(null, webView2FolderPath).Result);
+                    await WebView2.EnsureCoreWebView2Async(await CoreWebView2Environment.CreateAsync(null, webView2FolderPath));
 
                     if (!WebView2.IsDisposed) {
                         WebView2.NavigationCompleted += WebView2_NavigationCompleted;

@@ -13,8 +13,11 @@ namespace Microsoft.Web.WebView2.Core {
     }
 
     public class CoreWebView2Environment {
-        public static Task<CoreWebView2Environment> CreateAsync(string browserExecutableFolder = null, string userDataFolder = null) {
-            return Task.FromResult(new CoreWebView2Environment());
+        // As the engine does, it completes through the calling thread's message loop.
+        public static async Task<CoreWebView2Environment> CreateAsync(string browserExecutableFolder = null, string userDataFolder = null) {
+            await Task.Yield();
+
+            return new CoreWebView2Environment();
         }
     }
 
