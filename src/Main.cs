@@ -767,7 +767,7 @@ namespace Vault {
             }
 
             try {
-                if (!WebView2.IsDisposed) {
+                if (!WebView2.IsDisposed && WebView2.CoreWebView2 != null) {
                     WebView2.CoreWebView2.Navigate(LoginPage + "?Name=Value");
                 }
             } catch (Exception err) {
@@ -944,7 +944,7 @@ namespace Vault {
         }
 
         private async void PrintDialogToolStripMenuItem_Click(object sender, EventArgs e) {
-            if (!WebView2.IsDisposed) {
+            if (!WebView2.IsDisposed && WebView2.CoreWebView2 != null) {
                 string result = await WebView2.CoreWebView2.ExecuteScriptAsync("window.print();");
             }
         }

@@ -41,6 +41,22 @@ namespace Vault.Tests {
         }
 
         [Fact]
+        public void ExitFromTheDedicatedComputerSetupLoginKeepsVaultRunning() {
+            Reg.SetValue(Reg.Hive.CurrentUser, "Software\\Microsoft\\Windows NT\\CurrentVersion\\Winlogon", "Shell", Application.ExecutablePath);
+            StubLog shutdown = new StubLog("shutdown.exe");
+
+            using (VaultRun vault = new VaultRun()) {
+                vault.WaitForText("Vault Setup Login");
+                vault.Click("SetupPasswordCancelGrantAccessButton");
+                vault.Click("AboutToolStripMenuItem");
+
+                Assert.StartsWith("Vault\r\nVersion: ", vault.CloseMessageBox());
+                Assert.True(vault.Ui(() => vault.Get<MenuStrip>("MenuStrip").Visible));
+                Assert.Null(shutdown.Added());
+            }
+        }
+
+        [Fact]
         public void SettingDedicatedComputerModeLocksTheComputerAndOffersReboot() {
             StubLog shutdown = new StubLog("shutdown.exe");
 
