@@ -1036,8 +1036,12 @@ namespace Vault {
         }
 
         private static void RestartAsAdmin() {
-            using (Process.Start(new ProcessStartInfo(Application.ExecutablePath) { Verb = "runas" })) {
-                Application.Exit();
+            try {
+                using (Process.Start(new ProcessStartInfo(Application.ExecutablePath) { Verb = "runas" })) {
+                    Application.Exit();
+                }
+            } catch (Win32Exception err) when (err.NativeErrorCode == 1223) {
+                // ERROR_CANCELLED: the user declined the elevation prompt, so Vault goes on as it is.
             }
         }
 
