@@ -19,8 +19,6 @@ using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
 using Vault.com.albetix.timeclock;
 using Application = System.Windows.Forms.Application;
-using Clipboard = System.Windows.Forms.Clipboard;
-using Task = System.Threading.Tasks.Task;
 using Timer = System.Windows.Forms.Timer;
 
 namespace Vault {
@@ -945,7 +943,7 @@ namespace Vault {
 
         private async void PrintDialogToolStripMenuItem_Click(object sender, EventArgs e) {
             if (!WebView2.IsDisposed && WebView2.CoreWebView2 != null) {
-                string result = await WebView2.CoreWebView2.ExecuteScriptAsync("window.print();");
+                await WebView2.CoreWebView2.ExecuteScriptAsync("window.print();");
             }
         }
 
