@@ -563,9 +563,9 @@ namespace Vault {
                 using (RegistryKey currentUser = Registry.CurrentUser) {
                     NameValueCollection nameValueCollection = new NameValueCollection();
 
-                    using (RegistryKey copperRegistryKey = currentUser.OpenSubKey("Software\\ETC Vault")) {
-                        foreach (string valueName in copperRegistryKey.GetValueNames()) {
-                            nameValueCollection.Add(valueName, copperRegistryKey.GetValue(valueName).ToString());
+                    using (RegistryKey etcVaultRegistryKey = currentUser.OpenSubKey("Software\\ETC Vault")) {
+                        foreach (string valueName in etcVaultRegistryKey.GetValueNames()) {
+                            nameValueCollection.Add(valueName, etcVaultRegistryKey.GetValue(valueName).ToString());
                         }
                     }
 
@@ -677,10 +677,10 @@ namespace Vault {
                         if (CheckPassword(companyLogin, browserPassword + Security.CreateSHA1Salt(), "Reauthorize", out browserPassword)) {
                             Reg.SetValue(Reg.Hive.CurrentUser, VaultRegPath, VaultPassword, Security.CreateHash(browserPassword));
 
-                            using (Browser makeHash = new Browser()) {
-                                makeHash.UserAgent = "Vault/" + Application.ProductVersion;
+                            using (Browser sendReport = new Browser()) {
+                                sendReport.UserAgent = "Vault/" + Application.ProductVersion;
 
-                                makeHash.Function0("Old browserPassword.Length is still used");
+                                sendReport.Function0("Old browserPassword.Length is still used");
                             }
                         }
                     }
